@@ -1,0 +1,8 @@
+namespace PCIe2032_NET
+{
+    public class TimerEventArgs
+    {
+        public bool fifoOverflow;
+        public uint interruptMask;
+    }
+}
