@@ -6,7 +6,7 @@ namespace PCI2032_NET
     public class DigitalOutputEventArgs
     {
         /// <summary>
-        /// Never assigned by the callback, so it keeps its default of false.
+        /// True when the driver reported an overflow with the interrupt.
         /// </summary>
         public bool fifoOverflow;
         public uint interruptMask;

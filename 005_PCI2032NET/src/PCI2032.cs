@@ -151,6 +151,7 @@ namespace PCI2032_NET
             {
                 // One args object is reused for every interrupt, so handlers see its fields
                 // overwritten by the next interrupt.
+                digitalOutputEventArgs.fifoOverflow = overflow != 0;
                 digitalOutputEventArgs.interruptMask = mask;
                 OnDigitalOutputEventReceived(digitalOutputEventArgs);
             }
