@@ -11,9 +11,10 @@ namespace Examples
         {
             switch (args.Length > 0 ? args[0] : "")
             {
+                case "PCI1564": return PCI1564Example.Run();
                 case "PCI2032": return PCI2032Example.Run();
                 default:
-                    Console.WriteLine("usage: Examples.exe PCI2032");
+                    Console.WriteLine("usage: Examples.exe PCI1564|PCI2032");
                     return 2;
             }
         }

@@ -54,6 +54,7 @@ int16_t fail(board *b, int16_t code, const char *text);
 void lock(void);
 void unlock(void);
 #define BOARD(handle) board *b = find(handle); if (!b) return E_HANDLE
+#define UNIT(handle, set, number) BOARD(handle); unit *u = unit_pick(b, b->set, number); if (!u) return E_RANGE
 
 void read_line(board *b, uint32_t *inputs, uint32_t *faults);
 unsigned board_index(board *b);
