@@ -208,14 +208,15 @@ int16_t unit_check(board *b, unit *u)
     return u->running ? OK : fail(b, E_STATE, "not started");
 }
 
-/* Reloads the value and, when started with its interrupt flag, calls the routine at once. */
+/* Reloads the value and, when started with its interrupt flag, calls the routine at once with
+ * the source bit (none for a watchdog). */
 int16_t unit_trigger(board *b, unit *u, uint32_t source, uint32_t mask)
 {
     if (!u->running)
         return fail(b, E_STATE, "not started");
     u->value = u->reload;
     u->soft_trigger = 1;
-    if (u->interrupt)
+    if (u->interrupt && source)
         raise_routine(b, source, mask, &u->value, 0);
     return OK;
 }

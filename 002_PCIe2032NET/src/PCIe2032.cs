@@ -148,7 +148,9 @@ namespace PCIe2032_NET
                 // argsSize counts 32-bit values, so the buffer is argsSize*4 bytes. For example,
                 // argsSize 3 gives 12 bytes.
                 byte[] pargs = new byte[argsSize * 4];
+                digitalInputEventLogicEventArgs.fifoOverflow = overflow != 0;
                 digitalInputEventLogicEventArgs.interruptMask = mask;
+                digitalInputEventLogicEventArgs.size = argsSize;
                 // A new array is allocated for each interrupt. A handler that keeps a reference to
                 // args will not see it overwritten later.
                 digitalInputEventLogicEventArgs.args = new uint[argsSize];
@@ -165,16 +167,19 @@ namespace PCIe2032_NET
             }
             if ((source & 0x2) > 0)
             {
+                digitalOutputEventArgs.fifoOverflow = overflow != 0;
                 digitalOutputEventArgs.interruptMask = mask;
                 OnDigitalOutputEventReceived(digitalOutputEventArgs);
             }
             if ((source & 0x4) > 0)
             {
+                timerEventArgs.fifoOverflow = overflow != 0;
                 timerEventArgs.interruptMask = mask;
                 OnTimerEventReceived(timerEventArgs);
             }
             if ((source & 0x8) > 0)
             {
+                counterEventArgs.fifoOverflow = overflow != 0;
                 counterEventArgs.interruptMask = mask;
                 OnCounterEventReceived(counterEventArgs);
             }
