@@ -142,7 +142,9 @@ namespace PCIe1032_NET
                 buffer = new byte[argsSize * 4];
                 // The same event-args instance is reused on every interrupt. Handlers that keep it
                 // will see its fields overwritten by the next interrupt.
+                digitalInputEventLogicEventArgs.fifoOverflow = overflow != 0;
                 digitalInputEventLogicEventArgs.interruptMask = mask;
+                digitalInputEventLogicEventArgs.size = argsSize;
                 digitalInputEventLogicEventArgs.args = new UInt32[argsSize];
                 Marshal.Copy(args, buffer, 0, (int)argsSize * 4);
                 for (int i = 0; i < argsSize; i++)
@@ -155,6 +157,7 @@ namespace PCIe1032_NET
             }
             if ((source & 4u) != 0)
             {
+                timerEventArgs.fifoOverflow = overflow != 0;
                 timerEventArgs.interruptMask = mask;
                 OnTimerEventReceived(timerEventArgs);
             }
