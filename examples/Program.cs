@@ -14,9 +14,10 @@ namespace Examples
                 case "PCI1564": return PCI1564Example.Run();
                 case "PCI2032": return PCI2032Example.Run();
                 case "PCIe1032": return PCIe1032Example.Run();
+                case "PCIe1564": return PCIe1564Example.Run();
                 case "PCIe2032": return PCIe2032Example.Run();
                 default:
-                    Console.WriteLine("usage: Examples.exe PCI1564|PCI2032|PCIe1032|PCIe2032");
+                    Console.WriteLine("usage: Examples.exe PCI1564|PCI2032|PCIe1032|PCIe1564|PCIe2032");
                     return 2;
             }
         }

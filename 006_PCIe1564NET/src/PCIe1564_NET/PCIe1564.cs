@@ -185,7 +185,9 @@ namespace PCIe1564_NET
                 // The native args buffer holds argsSize 32-bit words, so it takes argsSize times 4
                 // bytes; for example 3 words take 12 bytes.
                 byte[] buffer = new byte[argsSize * 4];
+                digitalInputEventLogicEventArgs.fifoOverflow = overflow != 0;
                 digitalInputEventLogicEventArgs.interruptMask = mask;
+                digitalInputEventLogicEventArgs.size = argsSize;
                 // A new array is allocated for each interrupt, so a handler may keep an args array
                 // it has already received, though the object that holds it is reused.
                 digitalInputEventLogicEventArgs.args = new UInt32[argsSize];
@@ -198,16 +200,19 @@ namespace PCIe1564_NET
             }
             if ((source & 2) != 0)
             {
+                digitalOutputEventArgs.fifoOverflow = overflow != 0;
                 digitalOutputEventArgs.interruptMask = mask;
                 OnDigitalOutputEventReceived(digitalOutputEventArgs);
             }
             if ((source & 4) != 0)
             {
+                timerEventArgs.fifoOverflow = overflow != 0;
                 timerEventArgs.interruptMask = mask;
                 OnTimerEventReceived(timerEventArgs);
             }
             if ((source & 8) != 0)
             {
+                counterEventArgs.fifoOverflow = overflow != 0;
                 counterEventArgs.interruptMask = mask;
                 OnCounterEventReceived(counterEventArgs);
             }

@@ -3,8 +3,8 @@ using System;
 namespace PCIe1564_NET
 {
     /// <summary>
-    /// Payload for timer interrupts; the wrapper fills only interruptMask, so fifoOverflow stays
-    /// false.
+    /// Payload for timer interrupts; the wrapper fills interruptMask and fifoOverflow from the
+    /// callback.
     /// </summary>
     public class TimerEventArgs
     {
