@@ -1,5 +1,5 @@
-/* Stand-in for the PCI1564 board driver, not a driver: its watchdog, single timer and counters,
- * whose calls differ from the PCIe boards'. The rest comes from core.c, outputs.c and inputs.c. */
+/* Stand-in for the PCI1564 board driver, not a driver: its watchdog and single timer, whose calls
+ * differ from the PCIe boards'. The rest comes from core.c, outputs.c, inputs.c and counters.c. */
 #include "core.h"
 
 EXPORT int16_t I(InitAndStartWatchdog)(void *handle, uint16_t reload)
@@ -32,22 +32,3 @@ EXPORT int16_t I(ReadTimerValue)(void *handle, uint16_t *value)
 }
 
 EXPORT int16_t I(StopAndReleaseTimer)(void *handle) { BOARD(handle); b->timer[0].running = 0; return OK; }
-
-EXPORT int16_t I(InitAndStartCounter)(void *handle, uint8_t number, uint8_t direction, uint8_t level, uint16_t reload, uint8_t interrupt)
-{
-    UNIT(handle, counter, number);
-    return unit_start(u, reload, interrupt);
-}
-
-EXPORT int16_t I(ReadCounterStatusAndValue)(void *handle, uint8_t number, uint8_t *soft_trigger, uint8_t *clear, uint16_t *value)
-{
-    UNIT(handle, counter, number);
-    *soft_trigger = (uint8_t)u->soft_trigger;
-    *clear = (uint8_t)u->cleared;
-    *value = (uint16_t)u->value;
-    return unit_check(b, u);
-}
-
-EXPORT int16_t I(StopAndReleaseCounter)(void *handle, uint8_t number) { UNIT(handle, counter, number); u->running = 0; return OK; }
-EXPORT int16_t I(ClearCounter)(void *handle, uint8_t number) { UNIT(handle, counter, number); u->value = 0; u->cleared = 1; return OK; }
-EXPORT int16_t I(TriggerCounter)(void *handle, uint8_t number) { UNIT(handle, counter, number); return unit_trigger(b, u, COUNTER_SOURCE, 1u << number); }
