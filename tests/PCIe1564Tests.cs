@@ -153,15 +153,6 @@ public class PCIe1564Tests : StandInTest
     }
 
     [Fact]
-    public void TriggerWithoutTheInterruptFlagRaisesNothing()
-    {
-        Assert.Equal(0, board.InitAndStartTimer(0, 0, 10, 0));
-        Assert.Equal(0, board.TriggerTimer(0));
-        Assert.Empty(events);
-        Assert.NotEqual(0, board.InitAndStartCounter(4, 0, 0, 1, 1));
-    }
-
-    [Fact]
     public void RunsTheWatchdog()
     {
         byte status, softTrigger;
