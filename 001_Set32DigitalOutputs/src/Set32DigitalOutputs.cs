@@ -659,6 +659,7 @@ namespace Set32DigitalOutputs
 			catch(DllNotFoundException err)
 			{
 				MessageBox.Show("DLL not found " + err.ToString());
+				this.Close();
 				return;
 			}
 
