@@ -23,7 +23,7 @@ namespace PCIe2032_NET
         /// dw_IdentifierStringSize tells the native side how large the identifier buffer is.
         /// </summary>
         [DllImport("PCIe2032.dll")]
-        public static extern Int16 i_PCIe2032_GetBoardInformation(byte b_BoardIndex, uint dw_IdentifierStringSize, out Byte[] pc_Identifier, out uint pdw_UINumber, out uint pdw_DeviceNumber, out uint pdw_BusNumber, out uint pdw_BaseAddress0, out uint pdw_BaseAddress1, out uint pdw_BaseAddress2, out uint pdw_BaseAddress3, out Byte pb_Interrupt);
+        public static extern Int16 i_PCIe2032_GetBoardInformation(byte b_BoardIndex, uint dw_IdentifierStringSize, [Out] Byte[] pc_Identifier, out uint pdw_UINumber, out uint pdw_DeviceNumber, out uint pdw_BusNumber, out uint pdw_BaseAddress0, out uint pdw_BaseAddress1, out uint pdw_BaseAddress2, out uint pdw_BaseAddress3, out Byte pb_Interrupt);
         /// <summary>
         /// b_BoardIndex must be below the count from i_PCIe2032_GetNumberOfBoards. On success
         /// ph_DeviceHandle receives the handle that every other call takes.
@@ -31,7 +31,7 @@ namespace PCIe2032_NET
         [DllImport("PCIe2032.dll")]
         public static extern Int16 i_PCIe2032_OpenBoardViaIndex(byte b_BoardIndex, out IntPtr ph_DeviceHandle);
         [DllImport("PCIe2032.dll")]
-        public static extern Int16 i_PCIe2032_OpenBoardViaIdentifier(out Byte[] pc_Identifier, out IntPtr ph_DeviceHandle);
+        public static extern Int16 i_PCIe2032_OpenBoardViaIdentifier(Byte[] pc_Identifier, out IntPtr ph_DeviceHandle);
         /// <summary>
         /// Releases the handle. It is also called from the PCIe2032 finalizer.
         /// </summary>

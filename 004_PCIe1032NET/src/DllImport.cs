@@ -21,13 +21,13 @@ namespace PCIe1032_NET
         public static extern Int16 i_PCIe1032_GetNumberOfBoards(out byte pb_NbrOfBoards);
 
         [DllImport("PCIe1032.dll")]
-        public static extern Int16 i_PCIe1032_GetBoardInformation(byte b_BoardIndex, UInt32 dw_IdentifierStringSize, out byte[] pc_Identifier, out UInt32 pdw_UINumber, out UInt32 pdw_DeviceNumber, out UInt32 pdw_BusNumber, out UInt32 pdw_BaseAddress0, out UInt32 pdw_BaseAddress1, out UInt32 pdw_BaseAddress2, out UInt32 pdw_BaseAddress3, out byte pb_Interrupt);
+        public static extern Int16 i_PCIe1032_GetBoardInformation(byte b_BoardIndex, UInt32 dw_IdentifierStringSize, [Out] byte[] pc_Identifier, out UInt32 pdw_UINumber, out UInt32 pdw_DeviceNumber, out UInt32 pdw_BusNumber, out UInt32 pdw_BaseAddress0, out UInt32 pdw_BaseAddress1, out UInt32 pdw_BaseAddress2, out UInt32 pdw_BaseAddress3, out byte pb_Interrupt);
 
         [DllImport("PCIe1032.dll")]
         public static extern Int16 i_PCIe1032_OpenBoardViaIndex(byte b_BoardIndex, out IntPtr ph_DeviceHandle);
 
         [DllImport("PCIe1032.dll")]
-        public static extern Int16 i_PCIe1032_OpenBoardViaIdentifier(out byte[] pc_Identifier, out IntPtr ph_DeviceHandle);
+        public static extern Int16 i_PCIe1032_OpenBoardViaIdentifier(byte[] pc_Identifier, out IntPtr ph_DeviceHandle);
 
         [DllImport("PCIe1032.dll")]
         public static extern Int16 i_PCIe1032_CloseBoard(IntPtr h_DeviceHandle);

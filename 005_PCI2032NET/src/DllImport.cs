@@ -18,14 +18,14 @@ namespace PCI2032_NET
         public static extern Int16 i_PCI2032_GetNumberOfBoards(out byte pb_NbrOfBoards);
 
         /// <summary>
-        /// An out Byte[] is marshaled as a pointer to an array reference rather than as a
-        /// caller-filled buffer of dw_IdentifierStringSize bytes.
+        /// The caller passes a buffer of dw_IdentifierStringSize bytes, which the driver fills
+        /// with the identifier string.
         /// </summary>
         [DllImport("PCI2032.dll")]
         public static extern Int16 i_PCI2032_GetBoardInformation(
            byte b_BoardIndex,
            UInt32 dw_IdentifierStringSize,
-           out Byte[] pc_Identifier,
+           [Out] Byte[] pc_Identifier,
            out UInt32 pdw_UINumber,
            out UInt32 pdw_DeviceNumber,
            out UInt32 pdw_BusNumber,
@@ -52,7 +52,7 @@ namespace PCI2032_NET
             //=========Board Access (Reading/Writing)==========
             // uint8_t*  Identifier  IN       Identifier of the board.
             // uint32*   Handle      OUT      Device Handle. Set by driver.
-            out Byte[] pc_Identifier,
+            Byte[] pc_Identifier,
             out IntPtr ph_DeviceHandle);
 
         [DllImport("PCI2032.dll")]

@@ -19,7 +19,7 @@ namespace PCIe1564_NET
         /// calls this entry point.
         /// </summary>
         [DllImport("PCIe1564.dll")]
-        public static extern Int16 i_PCIe1564_GetBoardInformation(byte b_BoardIndex, UInt32 dw_IdentifierStringSize, out byte[] pc_Identifier, out UInt32 pdw_UINumber, out UInt32 pdw_DeviceNumber, out UInt32 pdw_BusNumber, out UInt32 pdw_BaseAddress0, out UInt32 pdw_BaseAddress1, out UInt32 pdw_BaseAddress2, out UInt32 pdw_BaseAddress3, out byte pb_Interrupt);
+        public static extern Int16 i_PCIe1564_GetBoardInformation(byte b_BoardIndex, UInt32 dw_IdentifierStringSize, [Out] byte[] pc_Identifier, out UInt32 pdw_UINumber, out UInt32 pdw_DeviceNumber, out UInt32 pdw_BusNumber, out UInt32 pdw_BaseAddress0, out UInt32 pdw_BaseAddress1, out UInt32 pdw_BaseAddress2, out UInt32 pdw_BaseAddress3, out byte pb_Interrupt);
         /// <summary>
         /// The handle returned here is what every later per-board call takes, and CloseBoard
         /// releases it.
@@ -27,7 +27,7 @@ namespace PCIe1564_NET
         [DllImport("PCIe1564.dll")]
         public static extern Int16 i_PCIe1564_OpenBoardViaIndex(byte b_BoardIndex, out IntPtr ph_DeviceHandle);
         [DllImport("PCIe1564.dll")]
-        public static extern Int16 i_PCIe1564_OpenBoardViaIdentifier(out byte[] pc_Identifier, out IntPtr ph_DeviceHandle);
+        public static extern Int16 i_PCIe1564_OpenBoardViaIdentifier(byte[] pc_Identifier, out IntPtr ph_DeviceHandle);
         [DllImport("PCIe1564.dll")]
         public static extern Int16 i_PCIe1564_CloseBoard(IntPtr h_DeviceHandle);
         [DllImport("PCIe1564.dll")]
