@@ -69,6 +69,7 @@ namespace Examples
 
             Program.Show("SetBoardIntRoutine", board.SetBoardIntRoutine());
             Program.Show("ResetBoardIntRoutine", board.ResetBoardIntRoutine());
+            Program.Show("Close", board.Close());
             return 0;
         }
     }

@@ -45,6 +45,7 @@ namespace Examples
             Program.Show("ReadWatchdogStatus", board.ReadWatchdogStatus(out status));
             Console.WriteLine("  watchdog status: {0}", status);
             Program.Show("StopAndReleaseWatchdog", board.StopAndReleaseWatchdog());
+            Program.Show("Close", board.Close());
             return 0;
         }
     }

@@ -65,6 +65,7 @@ namespace Examples
             Program.Show("StopAndReleaseTimer", board.StopAndReleaseTimer());
 
             Program.Show("ResetBoardIntRoutine", board.ResetBoardIntRoutine());
+            Program.Show("Close", board.Close());
             return 0;
         }
     }

@@ -117,6 +117,7 @@ namespace Examples
             Console.WriteLine("  load logic status: {0}", value);
 
             Program.Show("ResetBoardIntRoutine", board.ResetBoardIntRoutine());
+            Program.Show("Close", board.Close());
             return 0;
         }
     }

@@ -102,6 +102,7 @@ namespace Examples
             Program.Show("StopAndReleaseWatchdog", board.StopAndReleaseWatchdog());
 
             Program.Show("ResetBoardIntRoutine", board.ResetBoardIntRoutine());
+            Program.Show("Close", board.Close());
             return 0;
         }
     }

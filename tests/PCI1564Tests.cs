@@ -122,4 +122,13 @@ public class PCI1564Tests : StandInTest
         Assert.Equal(0, board.TriggerCounter(0));
         Assert.Equal(0, board.ResetBoardIntRoutine());
     }
+
+    [Fact]
+    public void CloseClosesTheBoard()
+    {
+        uint inputs = 0;
+        Assert.Equal(0, board.SetBoardIntRoutine());
+        Assert.Equal(0, board.Close());
+        Assert.NotEqual(0, board.Read32DigitalInputs(ref inputs));
+    }
 }

@@ -80,4 +80,19 @@ public class PCI2032Tests : StandInTest
         Assert.Equal(0, board.StopAndReleaseWatchdog());
         Assert.NotEqual(0, board.ReadWatchdogStatus(out status));
     }
+
+    [Fact]
+    public void CloseResetsTheRoutineAndClosesTheBoard()
+    {
+        PCI2032 board = PCI2032.OpenBoard(0);
+        bool received = false;
+        uint outputs;
+        board.DigitalOutputEventReceived += (source, e) => received = true;
+        Assert.Equal(0, board.SetBoardIntRoutine());
+        Assert.Equal(0, board.SetOutputInterrupts(0x1));
+        Assert.Equal(0, board.Close());
+        Inputs("0 0x1");
+        Assert.False(Until(() => received));
+        Assert.NotEqual(0, board.Get32DigitalOutputsStatus(out outputs));
+    }
 }

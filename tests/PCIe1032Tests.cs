@@ -73,4 +73,16 @@ public class PCIe1032Tests : StandInTest
         Assert.Equal(0, board.StopAndReleaseTimer());
         Assert.NotEqual(0, board.ReadTimerValue(out value));
     }
+
+    [Fact]
+    public void CloseResetsTheRoutineAndClosesTheBoard()
+    {
+        PCIe1032 other = PCIe1032.OpenBoard(0);
+        Assert.Equal(0, other.InitAndStartTimer(0, 10, 1));
+        Assert.Equal(0, board.Close());
+        Assert.Equal(0, other.TriggerTimer());
+        Assert.Empty(events);
+        Assert.NotEqual(0, board.TriggerTimer());
+        Assert.Equal(0, other.StopAndReleaseTimer());
+    }
 }

@@ -166,4 +166,16 @@ public class PCIe1564Tests : StandInTest
         Assert.Equal(0, board.StopAndReleaseWatchdog());
         Assert.NotEqual(0, board.ReadWatchdogValue(out value));
     }
+
+    [Fact]
+    public void CloseResetsTheRoutineAndClosesTheBoard()
+    {
+        PCIe1564 other = PCIe1564.OpenBoard(0);
+        Assert.Equal(0, other.InitAndStartTimer(3, 0, 10, 1));
+        Assert.Equal(0, board.Close());
+        Assert.Equal(0, other.TriggerTimer(3));
+        Assert.Empty(events);
+        Assert.NotEqual(0, board.TriggerTimer(3));
+        Assert.Equal(0, other.StopAndReleaseTimer(3));
+    }
 }

@@ -144,4 +144,16 @@ public class PCIe2032Tests : StandInTest
         Assert.Equal(0, board.StopAndReleaseWatchdog());
         Assert.NotEqual(0, board.ReadWatchdogValue(out value));
     }
+
+    [Fact]
+    public void CloseResetsTheRoutineAndClosesTheBoard()
+    {
+        PCIe2032 other = PCIe2032.OpenBoard(0);
+        Assert.Equal(0, other.InitAndStartTimer(3, 0, 10, 1));
+        Assert.Equal(0, board.Close());
+        Assert.Equal(0, other.TriggerTimer(3));
+        Assert.Empty(events);
+        Assert.NotEqual(0, board.TriggerTimer(3));
+        Assert.Equal(0, other.StopAndReleaseTimer(3));
+    }
 }

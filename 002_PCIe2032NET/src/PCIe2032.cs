@@ -64,6 +64,19 @@ namespace PCIe2032_NET
         }
 
         /// <summary>
+        /// Resets the interrupt routine and closes the handle now, so the finalizer has nothing
+        /// left to close; the object takes no further calls.
+        /// </summary>
+        public int Close()
+        {
+            ResetBoardIntRoutine();
+            int returnCode = DllImport.i_PCIe2032_CloseBoard(this.handle);
+            handle = IntPtr.Zero;
+            GC.SuppressFinalize(this);
+            return returnCode;
+        }
+
+        /// <summary>
         /// Returns null, after writing a console message, if counting fails, the index is out of
         /// range, or the open call fails. Callers must check for null.
         /// </summary>

@@ -26,8 +26,8 @@ namespace PCI1564_NET
             handle = IntPtr.Zero;
         }
         /// <summary>
-        /// The finalizer closes the board, so the native handle is released only when the garbage
-        /// collector gets to this object; a caller cannot choose when that happens.
+        /// The finalizer closes the board when the garbage collector gets to this object, unless
+        /// Close has already released the native handle.
         /// </summary>
         ~PCI1564()
         {
@@ -36,6 +36,17 @@ namespace PCI1564_NET
             DllImport.i_PCI1564_CloseBoard(handle);
             index = -1;
             handle = IntPtr.Zero;
+        }
+        /// <summary>
+        /// Resets the interrupt routine and closes the board now; the object takes no further calls.
+        /// </summary>
+        public int Close()
+        {
+            ResetBoardIntRoutine();
+            int returnCode = DllImport.i_PCI1564_CloseBoard(handle);
+            handle = IntPtr.Zero;
+            GC.SuppressFinalize(this);
+            return returnCode;
         }
         /// <summary>
         /// Returns null, after writing a message to the console, when the board count fails, the

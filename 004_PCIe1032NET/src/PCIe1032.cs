@@ -41,14 +41,27 @@ namespace PCIe1032_NET
         }
 
         /// <summary>
-        /// The finalizer closes the native handle when the object is collected, because no other
-        /// close method is exposed.
+        /// The finalizer closes the native handle when the object is collected, unless Close has
+        /// already closed it.
         /// </summary>
         ~PCIe1032()
         {
             DllImport.i_PCIe1032_CloseBoard(handle);
             index = -1;
             handle = IntPtr.Zero;
+        }
+
+        /// <summary>
+        /// Resets the interrupt routine and closes the native handle now; the object takes no
+        /// further calls.
+        /// </summary>
+        public int Close()
+        {
+            ResetBoardIntRoutine();
+            int returnCode = DllImport.i_PCIe1032_CloseBoard(handle);
+            handle = IntPtr.Zero;
+            GC.SuppressFinalize(this);
+            return returnCode;
         }
 
         /// <summary>

@@ -45,8 +45,8 @@ namespace PCI2032_NET
         #region Destructors
 
         /// <summary>
-        /// Closes the driver handle when the object is collected; there is no explicit Close, so
-        /// the board stays open until finalization.
+        /// Closes the driver handle when the object is collected, for a board that Close did not
+        /// close already.
         /// </summary>
         ~PCI2032()
         {
@@ -99,6 +99,19 @@ namespace PCI2032_NET
             instance.handle = handle;
             return instance;
 
+        }
+
+        /// <summary>
+        /// Resets the interrupt routine and closes the driver handle now, so the finalizer has
+        /// nothing left to close; the object takes no further calls.
+        /// </summary>
+        public int Close()
+        {
+            ResetBoardIntRoutine();
+            int returnCode = DllImport.i_PCI2032_CloseBoard(handle);
+            handle = IntPtr.Zero;
+            GC.SuppressFinalize(this);
+            return returnCode;
         }
 
         /// <summary>

@@ -152,13 +152,25 @@ namespace PCIe1564_NET
 
         /// <summary>
         /// The finalizer closes the board without first resetting the interrupt routine, so callers
-        /// should call ResetBoardIntRoutine before releasing the object.
+        /// should call Close, or ResetBoardIntRoutine, before releasing the object.
         /// </summary>
         ~PCIe1564()
         {
             DllImport.i_PCIe1564_CloseBoard(handle);
             index = -1;
             handle = (IntPtr)0;
+        }
+
+        /// <summary>
+        /// Resets the interrupt routine and closes the board now; the object takes no further calls.
+        /// </summary>
+        public Int32 Close()
+        {
+            ResetBoardIntRoutine();
+            Int32 returnCode = DllImport.i_PCIe1564_CloseBoard(handle);
+            handle = (IntPtr)0;
+            GC.SuppressFinalize(this);
+            return (returnCode);
         }
         #endregion
 
